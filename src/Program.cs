@@ -1,0 +1,78 @@
+using System;
+using System.Runtime.InteropServices;
+using EnvDTE80;
+using EnvDTE;
+namespace OpenFileLine
+{
+    class Program
+    {
+        [DllImport("user32.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+        private static extern uint RegisterWindowMessage(string lpString);
+        static void Main(string[] args)
+        {
+            string inputFileName = null;
+            int inputLineNumber = 0;
+            // A missing argument throws an index error here, and the program exits without
+            // printing anything.
+            try
+            {
+                inputFileName = args[0];
+                // If the second argument is not a number, TryParse leaves the line at 0 and the
+                // editor is still tried.
+                Int32.TryParse(args[1], out inputLineNumber);
+            }
+            catch (Exception)
+            {
+
+                return;
+            }
+            // Any failure in these steps, not only a missing editor, also falls through to the
+            // next version.
+            try
+            {
+                // GetActiveObject throws when no instance of this version is running, which sends
+                // control on to the next version.
+                DTE2 visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.14.0");
+                visuiualStudioInstance.MainWindow.Activate();
+                Window window = visuiualStudioInstance.ItemOperations.OpenFile(inputFileName, EnvDTE.Constants.vsViewKindPrimary);
+          
+                // This relies on OpenFile leaving the opened file as the active document.
+                TextSelection objSel = (EnvDTE.TextSelection)visuiualStudioInstance.ActiveDocument.Selection;
+                objSel.GotoLine(inputLineNumber);
+
+            }
+            catch (Exception)
+            {
+                //if visual studio 2015 does not exist, try visual studio 2017
+                try
+                {
+                    DTE2 visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.15.0");
+                    visuiualStudioInstance.MainWindow.Activate();
+                    Window window = visuiualStudioInstance.ItemOperations.OpenFile(inputFileName, EnvDTE.Constants.vsViewKindPrimary);
+                    TextSelection objSel = (EnvDTE.TextSelection)visuiualStudioInstance.ActiveDocument.Selection;
+                    objSel.GotoLine(inputLineNumber);
+                }
+                catch (Exception ex)
+                {
+                    //if visual studio 2017 does not exist, try visual studio 2019
+                    Console.Write(ex.Message);
+                    // Only the last two failures are printed; the first one is dropped.
+                    try
+                    {
+                        DTE2 visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.16.0");
+                        visuiualStudioInstance.MainWindow.Activate();
+                        Window window = visuiualStudioInstance.ItemOperations.OpenFile(inputFileName, EnvDTE.Constants.vsViewKindPrimary);
+                        TextSelection objSel = (EnvDTE.TextSelection)visuiualStudioInstance.ActiveDocument.Selection;
+                        objSel.GotoLine(inputLineNumber);
+
+                    }
+                    catch (Exception innerEx)
+                    {
+                        Console.Write(innerEx.Message);
+                    }
+                }
+            }
+           
+        }
+    }
+}
