@@ -20,19 +20,21 @@ namespace OpenFileLine
                 // If the second argument is not a number, TryParse leaves the line at 0 and the
                 // editor is still tried.
                 Int32.TryParse(args[1], out inputLineNumber);
+                inputLineNumber = Math.Max(inputLineNumber, 1);
             }
             catch (Exception)
             {
 
                 return;
             }
-            // Any failure in these steps, not only a missing editor, also falls through to the
-            // next version.
+            // Only a missing editor falls through to the next version; a step that fails in a
+            // running instance is reported, and no other version is tried.
+            DTE2 visuiualStudioInstance = null;
             try
             {
                 // GetActiveObject throws when no instance of this version is running, which sends
                 // control on to the next version.
-                DTE2 visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.14.0");
+                visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.14.0");
                 visuiualStudioInstance.MainWindow.Activate();
                 Window window = visuiualStudioInstance.ItemOperations.OpenFile(inputFileName, EnvDTE.Constants.vsViewKindPrimary);
           
@@ -41,12 +43,17 @@ namespace OpenFileLine
                 objSel.GotoLine(inputLineNumber);
 
             }
-            catch (Exception)
+            catch (Exception firstEx)
             {
+                if (visuiualStudioInstance != null)
+                {
+                    Console.Write(firstEx.Message);
+                    return;
+                }
                 //if visual studio 2015 does not exist, try visual studio 2017
                 try
                 {
-                    DTE2 visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.15.0");
+                    visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.15.0");
                     visuiualStudioInstance.MainWindow.Activate();
                     Window window = visuiualStudioInstance.ItemOperations.OpenFile(inputFileName, EnvDTE.Constants.vsViewKindPrimary);
                     TextSelection objSel = (EnvDTE.TextSelection)visuiualStudioInstance.ActiveDocument.Selection;
@@ -56,10 +63,14 @@ namespace OpenFileLine
                 {
                     //if visual studio 2017 does not exist, try visual studio 2019
                     Console.Write(ex.Message);
+                    if (visuiualStudioInstance != null)
+                    {
+                        return;
+                    }
                     // Only the last two failures are printed; the first one is dropped.
                     try
                     {
-                        DTE2 visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.16.0");
+                        visuiualStudioInstance = (DTE2)System.Runtime.InteropServices.Marshal.GetActiveObject("VisualStudio.DTE.16.0");
                         visuiualStudioInstance.MainWindow.Activate();
                         Window window = visuiualStudioInstance.ItemOperations.OpenFile(inputFileName, EnvDTE.Constants.vsViewKindPrimary);
                         TextSelection objSel = (EnvDTE.TextSelection)visuiualStudioInstance.ActiveDocument.Selection;
